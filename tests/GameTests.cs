@@ -316,7 +316,7 @@ public class GameTests
         PlayerPrefs.SetInt("allKilledWasps", 30);
         Host.Start();
         Until(() => Stored("Jana"));
-        Run("load highscore_scene", "frames 1");
+        Run("load highscore_scene");
         Assert.Equal("Sbírám data z internetu...", TextOf("list"));
         Until(() => TextOf("list").Split('\n').Contains("Jana  -  7  -  30"));
         Run("back");

@@ -307,8 +307,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            behaviours.Where(started.Add).ToList().ForEach(b => Call(b, "Start"));
+            List<MonoBehaviour> behaviours = StartNew();
             behaviours.ForEach(b => Call(b, "Update"));
             behaviours.ForEach(b => Call(b, "OnGUI"));
             foreach (IEnumerator routine in coroutines.ToList())
@@ -329,7 +328,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The running scene's objects and coroutines go; the asked-for scene's are built.</summary>
+        /// <summary>Calls Start on the behaviours that have not started, and returns all of them.</summary>
+        static List<MonoBehaviour> StartNew()
+        {
+            List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            behaviours.Where(started.Add).ToList().ForEach(b => Call(b, "Start"));
+            return behaviours;
+        }
+
+        /// <summary>
+        /// The running scene's objects and coroutines go; the asked-for scene's are built and started,
+        /// so that the host's next tap, like a player's, comes after Start.
+        /// </summary>
         public static void Load()
         {
             scene = sceneToLoad;
@@ -338,6 +348,7 @@ namespace UnityEngine
             coroutines.Clear();
             started.Clear();
             scenes[scene]();
+            StartNew();
         }
 
         public static void Tap(GameObject tapped)
