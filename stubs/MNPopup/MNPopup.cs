@@ -29,21 +29,18 @@ public class MNPopup
         Console.WriteLine("Popup: " + title + " / " + message + " / " + string.Join(" | ", actions.Keys));
     }
 
-    public static bool Choose(string title)
+    /// <summary>Presses the action of that title on the popup that is up.</summary>
+    public static void Choose(string title)
     {
-        if (current == null || !current.actions.TryGetValue(title, out MNPopupAction action))
-        {
-            return false;
-        }
+        MNPopupAction action = current.actions[title];
         current = null;
         action();
-        return true;
     }
 
     public static void Dismiss()
     {
-        MNPopup popup = current;
+        MNPopupAction listener = current.dismissListener;
         current = null;
-        popup?.dismissListener?.Invoke();
+        listener?.Invoke();
     }
 }
