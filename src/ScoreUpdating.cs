@@ -62,6 +62,7 @@ public class ScoreUpdating : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
 
+            hlavniScore = 0;
             SceneManager.LoadScene("menu_scene");
 
         }

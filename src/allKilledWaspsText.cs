@@ -33,7 +33,8 @@ public class allKilledWaspsText : MonoBehaviour
 
         if (name.Equals(string.Empty))
             Application.LoadLevel("name_scene");
-        uploadData(name, mainHighscore, allKilledWasps);
+        else
+            uploadData(name, mainHighscore, allKilledWasps);
         //!-Konec Predavani dat
     }
 

@@ -35,10 +35,12 @@ public class getUsersScoresScript : MonoBehaviour
     {
         string textovaHodnota = www.text; //Data z webu
         int a = textovaHodnota.IndexOf("table"); //Index prvniho
+        if (a < 0)
+            return "Špatné připojení k internetu";
 
         //Jelikos se v PHP pro vyhledávání zavolebné sloupců a jiných věci používá tabulka,a vtomto SASe chci vybrat jenom tabulku se skóre, oddělím jí od ostatních textů.
         string textNaOrezani = textovaHodnota.Substring(a + 6);
-        int konec = textNaOrezani.IndexOf("table");
+        int konec = textNaOrezani.IndexOf("table>");
         if (konec < 0)
             konec = textNaOrezani.Length;
         string textPoOrezani = textNaOrezani.Substring(0, konec);
@@ -56,8 +58,8 @@ public class getUsersScoresScript : MonoBehaviour
 
             // Postupné dělení textu na menší, aby se udělala podoba ala tabulky
             hodnota = udaje[i];
-            hodnota = hodnota.Replace("tr", string.Empty);
-            hodnota = hodnota.Replace("td", string.Empty);
+            hodnota = hodnota.Replace("<tr>", string.Empty);
+            hodnota = hodnota.Replace("td>", ">");
             hodnota = hodnota.Replace("<", string.Empty);
             hodnota = hodnota.Replace(">", string.Empty);
             hodnota += "\\";

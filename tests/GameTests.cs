@@ -61,11 +61,13 @@ public class GameTests
         Assert.True(done());
     }
 
-    static bool Stored(string name)
+    static string Ask(string query)
     {
         HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
-        return client.GetStringAsync(server + "/checkName.php?name=" + name).Result == "yes";
+        return client.GetStringAsync(server + query).Result;
     }
+
+    static bool Stored(string name) => Ask("/checkName.php?name=" + name) == "yes";
 
     static void StartGame()
     {
@@ -263,9 +265,11 @@ public class GameTests
     public void BackKeyLeavesTheGameThenQuitsOnTheMenu()
     {
         StartGame();
-        Run("back");
+        Run("tap wasp", "back");
         Assert.Equal("menu_scene", PlayerLoop.scene);
-        Run("frames 1");
+        Run("frames 1", "tap play", "frames 1");
+        Assert.Equal("0", TextOf("score"));
+        Run("back", "frames 1");
         Assert.False(Application.hasQuit);
         Run("back");
         Assert.True(Application.hasQuit);
@@ -311,14 +315,16 @@ public class GameTests
     [Fact]
     public void MenuUploadsTheScoresThatTheListThenShows()
     {
-        PlayerPrefs.SetString("playerName", "Jana");
+        Ask("/update.php?name=Vegetable&highscore=900&celkem=900");
+        PlayerPrefs.SetString("playerName", "Petr");
         PlayerPrefs.SetInt("mainHighscore", 7);
         PlayerPrefs.SetInt("allKilledWasps", 30);
         Host.Start();
-        Until(() => Stored("Jana"));
+        Until(() => Stored("Petr"));
         Run("load highscore_scene");
         Assert.Equal("Sbírám data z internetu...", TextOf("list"));
-        Until(() => TextOf("list").Split('\n').Contains("Jana  -  7  -  30"));
+        Until(() => TextOf("list").Split('\n').Contains("Petr  -  7  -  30"));
+        Assert.Contains("Vegetable  -  900  -  900", TextOf("list").Split('\n'));
         Run("back");
         Assert.Equal("menu_scene", PlayerLoop.scene);
 
