@@ -18,14 +18,8 @@ public static class ScoresServer
             app.Urls.Add("http://127.0.0.1:5080");
         }
         ConcurrentDictionary<string, (int highscore, int total)> players = new ConcurrentDictionary<string, (int, int)>();
-        app.MapGet("/checkName.php", (string name) => name != null && players.ContainsKey(name) ? "yes" : "no");
-        app.MapGet("/update.php", (string name, int highscore, int celkem) =>
-        {
-            if (!string.IsNullOrEmpty(name))
-            {
-                players[name] = (highscore, celkem);
-            }
-        });
+        app.MapGet("/checkName.php", (string name) => players.ContainsKey(name) ? "yes" : "no");
+        app.MapGet("/update.php", (string name, int highscore, int celkem) => { players[name] = (highscore, celkem); });
         app.MapGet("/Wasps.php", () => Results.Content("<html><body><table>" + string.Concat(players
             .OrderByDescending(p => p.Value.highscore)
             .Select(p => $"<tr><td>{WebUtility.HtmlEncode(p.Key)}</td><td>{p.Value.highscore}</td><td>{p.Value.total}</td></tr>"))
