@@ -54,22 +54,22 @@ public class VosaMoveScript : MonoBehaviour
             ScoreUpdating.gameFinished = true;
 
             MNPopup popup = new MNPopup("Prohrál/a jste. Zabil/a jste " + ScoreUpdating.hlavniScore + " vos.", "Chcete si hru zahrát znovu?");
-            popup.AddAction("nechci", (MNPopup.MNPopupAction)(() =>
+            popup.AddAction("nechci", () =>
             {
    
                 SceneManager.UnloadScene("default_scene");
                 SceneManager.LoadScene("menu_scene");
 
-            }));
-            popup.AddAction("ano, chci", (MNPopup.MNPopupAction)(() =>
+            });
+            popup.AddAction("ano, chci", () =>
             {
                 SceneManager.UnloadScene("default_scene");
                 SceneManager.LoadScene("default_scene");
-            }));
-            popup.AddDismissListener((MNPopup.MNPopupAction)(() =>
+            });
+            popup.AddDismissListener(() =>
             {
                 Debug.Log("dismiss listener");
-            }));
+            });
             popup.Show();
         }
 

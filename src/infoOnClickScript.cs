@@ -23,14 +23,14 @@ public class infoOnClickScript : MonoBehaviour {
 
 
         MNPopup popup = new MNPopup("Info", Message1  + "\n" + Message2);
-        popup.AddAction("Zavřít", (MNPopup.MNPopupAction)(() =>
+        popup.AddAction("Zavřít", () =>
         {
             Debug.Log("Ok action callback");
-        }));
-        popup.AddDismissListener((MNPopup.MNPopupAction)(() =>
+        });
+        popup.AddDismissListener(() =>
         {
             Debug.Log("dismiss listener");
-        }));
+        });
         popup.Show();
     }
 

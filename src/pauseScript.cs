@@ -17,22 +17,22 @@ public class pauseScript : MonoBehaviour {
         isPaused = true;
 
         MNPopup popup = new MNPopup("Hra byla pozastavena", "Chcete pokračovat?");
-        popup.AddAction("ukončit hru", (MNPopup.MNPopupAction)(() =>
+        popup.AddAction("ukončit hru", () =>
         {
             // Setting this before the load makes ScoreUpdating.Start reset the score and the pause
             // flag when a game scene starts next.
             ScoreUpdating.gameFinished = true;
             SceneManager.UnloadScene("default_scene");
             SceneManager.LoadScene("menu_scene");
-        }));
-        popup.AddAction("pokračovat", (MNPopup.MNPopupAction)(() =>
+        });
+        popup.AddAction("pokračovat", () =>
         {
             isPaused = false;
-        }));
-        popup.AddDismissListener((MNPopup.MNPopupAction)(() =>
+        });
+        popup.AddDismissListener(() =>
         {
             Debug.Log("dismiss listener");
-        }));
+        });
         popup.Show();
     }
 
