@@ -8,26 +8,25 @@ public class getRandomBackground : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Sprite sprite_3 = Resources.Load<Sprite>("Graphics/pozadi_01");
-        Sprite sprite_1 = Resources.Load<Sprite>("Graphics/pozadi_02");
-        Sprite sprite_2 = Resources.Load<Sprite>("Graphics/pozadi_03");
-        int randomValue_ = Random.Range(1, 4);
-        randomValue = randomValue_;
+        Sprite sprite_1 = Resources.Load<Sprite>("Graphics/pozadi_01");
+        Sprite sprite_2 = Resources.Load<Sprite>("Graphics/pozadi_02");
+        Sprite sprite_3 = Resources.Load<Sprite>("Graphics/pozadi_03");
+        randomValue = Random.Range(1, 4);
 
-        if (randomValue_ == 3)
+        if (randomValue == 3)
         {
             isDark = true;
-            GetComponent<SpriteRenderer>().sprite = sprite_2;
+            GetComponent<SpriteRenderer>().sprite = sprite_3;
         }
-        else if (randomValue_ == 2)
+        else if (randomValue == 2)
         {
             isDark = false;
-            GetComponent<SpriteRenderer>().sprite = sprite_1;
+            GetComponent<SpriteRenderer>().sprite = sprite_2;
         }
         else
         {
             isDark = false;
-            GetComponent<SpriteRenderer>().sprite = sprite_3;
+            GetComponent<SpriteRenderer>().sprite = sprite_1;
         }
 
     }
