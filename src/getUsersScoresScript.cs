@@ -22,8 +22,7 @@ public class getUsersScoresScript : MonoBehaviour
         // check for errors
         if (www.error == null)
         {
-            string testString = test(www);
-            txt.text = testString;
+            txt.text = formatScores(www);
         }
         else
         {
@@ -31,15 +30,15 @@ public class getUsersScoresScript : MonoBehaviour
         }
     }
 
-    string test(WWW www)
+    string formatScores(WWW www)
     {
         string textovaHodnota = www.text; //Data z webu
-        int a = textovaHodnota.IndexOf("table"); //Index prvniho
-        if (a < 0)
+        int zacatek = textovaHodnota.IndexOf("table"); //Index prvniho
+        if (zacatek < 0)
             return "Špatné připojení k internetu";
 
         //Jelikos se v PHP pro vyhledávání zavolebné sloupců a jiných věci používá tabulka,a vtomto SASe chci vybrat jenom tabulku se skóre, oddělím jí od ostatních textů.
-        string textNaOrezani = textovaHodnota.Substring(a + 6);
+        string textNaOrezani = textovaHodnota.Substring(zacatek + 6);
         int konec = textNaOrezani.IndexOf("table>");
         if (konec < 0)
             konec = textNaOrezani.Length;
