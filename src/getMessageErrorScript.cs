@@ -13,11 +13,11 @@ public class getMessageErrorScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        string hodnotaZScironptuMessageError = savedNameScript.messageError;
+        string messageError = savedNameScript.messageError;
         Text txt = GetComponent<Text>();
-        txt.text = string.Empty + hodnotaZScironptuMessageError;
+        txt.text = string.Empty + messageError;
 
-        if (hodnotaZScironptuMessageError.Equals(string.Empty))
+        if (messageError.Equals(string.Empty))
         {
             if (onClickScirpt.inputText.Equals(string.Empty))
             {
