@@ -74,7 +74,6 @@ public class VosaMoveScript : MonoBehaviour
         }
 
         float spriteW = GetComponent<Renderer>().bounds.size.x;
-        float spriteH = spriteW / 2;
 
         let();
 

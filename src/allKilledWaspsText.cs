@@ -21,9 +21,8 @@ public class allKilledWaspsText : MonoBehaviour
             allKilledWasps = 0;
             mainHighscore = 0;
         }
-        string hodnota = string.Empty;
         txt = GetComponent<Text>();
-        txt.text = hodnota;
+        txt.text = string.Empty;
 
         //!- Predavani dat
         String name;

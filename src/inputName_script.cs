@@ -13,9 +13,7 @@ public class inputName_script : MonoBehaviour {
     void Update () {
         // Copied every frame so savedNameScript can read the field's current text through the
         // static playerName.
-        string text = Username_field.text + "";
-
-        playerName = "" + text;
+        playerName = Username_field.text + "";
     }
 
     public static string playerName = string.Empty;
